@@ -19,11 +19,10 @@ using MyApp.FormPlugin.Abstractions;
 using MyApp.HtmlFragmentPlugin.Abstractions;
 using System.Reflection;
 using MyAppExt.Db.Contexts;
-using Dotnetsvcs.DbCtx.Abstractions.Interfaces;
 
 namespace MyApp.FacturesCompra.StdGridPlugin
 {
-    public sealed class PluginModule : Module
+    public sealed class PluginModule : Autofac.Module
     {
         protected override void Load(ContainerBuilder builder)
         {

@@ -11,12 +11,7 @@
  */
 using DevExpress.Blazor;
 using Dotnetsvcs.DbCtx.Abstractions;
-using MyApp.Application.Features.AlbaranFeatures.Projections;
 using MyApp.Common.Enums;
-using MyApp.Facade.UI.Features.AlbaranFeatures.Base.Projections;
-using MyApp.Facade.UI.Features.ExceptionFeatures.DTOs;
-using MyApp.FacturesCompra.StdGridPlugin.Notifications;
-using MyApp.Utils.Helpers;
 
 namespace MyApp.FacturesCompra.StdGridPlugin.Components;
 

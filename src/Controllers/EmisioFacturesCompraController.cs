@@ -32,7 +32,6 @@ using MyApp.Application.Infrastructure.Auth;
 using MyApp.Application.Features.SessioFeatures.Projections;
 using MyApp.Application.Features.ExerciciFeatures.Projections;
 using DevExpress.Blazor;
-using DevExpress.Data.XtraReports.Native;
 using DevExpress.Data.Async.Helpers;
 
 

@@ -32,7 +32,6 @@ using System.Threading.Tasks;
 using MyApp.Application.Infrastructure.Auth;
 using MyApp.Application.Features.SessioFeatures.Projections;
 using DevExpress.Blazor;
-using DevExpress.Data.XtraReports.Native;
 using DevExpress.Data.Async.Helpers;
 
 

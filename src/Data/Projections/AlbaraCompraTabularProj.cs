@@ -5,10 +5,8 @@
  */
 using System.Threading.Tasks;
 using MyApp.Domain.Entities;
-using Dotnetsvcs.Svc.Abstractions.HelpersInterfaces;
 using MyApp.FacturesCompra.StdGridPlugin.Data.Responses;
 using System.Linq.Expressions;
-using Dotnetsvcs.Svc.Abstractions;
 using Dotnetsvcs.DbCtx.Abstractions;
 
 namespace MyApp.FacturesCompra.StdGridPlugin.Data.Projections;
