@@ -40,6 +40,10 @@ namespace MyApp.FacturesCompra.StdGridPlugin
                 .As<IValidator<FacturarAlbaransCompraReq>>().InstancePerDependency();
 
 
+            //PANTALLES: el host obre el component de cada href del menú
+            PluginComponent.Dicc["emisiofactures"] = typeof(EmisioFacturesCompra);
+            PluginComponent.Dicc["repeticiofactures"] = typeof(RepeticioFacturesCompra);
+
             //CONTROLADOR
             builder.RegisterType<EmisioFacturesCompraController>()
                 .As<IEmisioFacturesCompraController>().InstancePerDependency();

@@ -22,7 +22,7 @@ public sealed class Contenidor : IDisposable
         var builder = new ContainerBuilder();
         builder.Populate(new ServiceCollection().AfegeixServeisHost(config));
         builder.RegisterModule<PluginModule>();
-        builder.RegistraHost();
+        builder.RegistraHost(typeof(PluginModule).Assembly);
         registra?.Invoke(builder);
         Container = builder.Build();
         Scope = Container.BeginLifetimeScope();

@@ -15,6 +15,7 @@ using MyApp.Common.Data.Models;
 using MyApp.Common.Services;
 using MyApp.CommonPlugin;
 using MyApp.Domain.Entities;
+using MyApp.NavigationPlugin.Abstractions;
 using MyApp.ReportPlugin.Abstractions;
 using MyAppExt.Db.Contexts;
 
@@ -129,9 +130,13 @@ namespace MyApp.Host.Serveis
             return services;
         }
 
-        /// <summary>The host's services that a plug-in receives, beside the plug-in's own module.</summary>
-        public static ContainerBuilder RegistraHost(this ContainerBuilder builder)
+        /// <summary>
+        /// The host's services that a plug-in receives, beside the plug-in's own module, and the
+        /// plug-in assembly's menu entries.
+        /// </summary>
+        public static ContainerBuilder RegistraHost(this ContainerBuilder builder, System.Reflection.Assembly plugin)
         {
+            builder.RegisterAssemblyTypes(plugin).AssignableTo<INavigationPlugin>().As<INavigationPlugin>().SingleInstance();
             builder.RegisterGeneric(typeof(GenericPluginProvider<>)).InstancePerLifetimeScope();
             builder.RegisterType<SessioInfoService>().As<ISessioInfoService>().SingleInstance();
             builder.RegisterType<EntityPkeysSvc>().As<IEntityPkeysSvc>().InstancePerLifetimeScope();
