@@ -53,12 +53,29 @@ public class PantallesTests : IDisposable
         var cut = BuscaITria<EmisioFacturesCompra>(3, 0, 1);
         Assert.Equal(new[] { "3", "2", "1" }, Files(cut));
         Clica(cut, "Facturar");
+        // Impressió chosen, then "Mostrar factura" unticked again: nothing is shown or printed.
+        cut.Find("[role=dialog] input[type=checkbox]").Change(true);
+        cut.Find("input[type=radio][value=Impresio]").Change("Impresio");
+        cut.Find("[role=dialog] input[type=checkbox]").Change(false);
         Clica(cut, "Si");
 
         cut.WaitForAssertion(() => Assert.Equal(new[] { "1" }, Files(cut)));
         Assert.Equal(AdsToastLevel.Success, _contenidor.Resol<AdsToastService>().Toasts.Single().Nivell);
         Assert.Empty(cut.FindAll("[role=dialog]"));
         Assert.Empty(Impres());
+    }
+
+    [Fact]
+    public void Emissio_amb_mostrar_factura_i_impressio_mostra_i_imprimeix_la_factura_nova()
+    {
+        var cut = BuscaITria<EmisioFacturesCompra>(3, 2);
+        Clica(cut, "Facturar");
+        cut.Find("[role=dialog] input[type=checkbox]").Change(true);
+        cut.Find("input[type=radio][value=Impresio]").Change("Impresio");
+        Clica(cut, "Si");
+
+        cut.WaitForAssertion(() => Assert.Contains("4 | ", cut.Find(".report-popup li").TextContent));
+        Assert.Contains(cut.Find(".report-popup li").TextContent, Impres());
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 /*
  * Page component base for purchase invoicing. It re-renders whenever the controller raises
- * OnStateChanged, and it builds the invoice report for the delivery notes last invoiced. The
+ * OnStateChanged, and it builds the invoice report for the delivery notes last invoiced. When the
+ * print option is chosen, the same report is also sent to the default printer. The
  * subscription made in OnInitializedAsync is removed in Dispose, so the controller no longer calls
  * into a disposed component.
  */
@@ -15,6 +16,8 @@ using DevExpress.XtraReports.UI;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Threading;
+using MyApp.Common.Enums;
 
 
 namespace MyApp.FacturesCompra.StdGridPlugin.Components
@@ -56,6 +59,13 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Components
             // SelAlbaraKeyDocs was filled by OnAcceptFacturarAsync before the grid selection was
             // cleared, so it still names the invoiced notes.
             var report = await _facturaCompraReportPlugin.ObtenirAlbaransFacturesReportAsync(Controller.SelAlbaraKeyDocs);
+
+            // Si s'ha seleccionat l'opció d'impressió, s'imprimeix a la impressora per defecte
+            if (Controller.OpcioImpresioSel == TipusImpresioEnum.Impresio)
+            {
+                System.Drawing.Printing.PrinterSettings printerSettings = new System.Drawing.Printing.PrinterSettings();
+                await report.PrintAsync(printerSettings.PrinterName, new CancellationTokenSource().Token);
+            }
 
             return report;
         }

@@ -85,8 +85,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
         public TipusImpresioEnum OpcioImpresioSel { get; set; }
         public bool IsFacturarPopupVisible { get; set; } // Propietat per controlar visibilitat del diàleg de facturació
         /// <summary>
-        /// Only together with the Previsualitzacio option does this open the report popup after a
-        /// successful invoicing.
+        /// Opens the report popup after a successful invoicing, with either print option.
         /// </summary>
         public bool MostrarReportFactura { get; set; } // Si l'usuari vol visualitzar el report de factura després de facturar
 
@@ -317,7 +316,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
                 NetejaLlistaAlbaransSeleccionats();
 
                 // Si l'usuari ha triat visualitzar el report, mostra'l
-                if (MostrarReportFactura && (OpcioImpresioSel == TipusImpresioEnum.Previsualitzacio)) SetUIFlags(IsLoadingGrid, true, IsFacturarPopupVisible);
+                if (MostrarReportFactura) SetUIFlags(IsLoadingGrid, true, IsFacturarPopupVisible);
             }
 
 
