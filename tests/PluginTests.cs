@@ -2,7 +2,10 @@ using Autofac;
 using Autofac.Core;
 using MyApp.FacturesCompra.StdGridPlugin;
 using MyApp.FacturesCompra.StdGridPlugin.Components;
+using MyApp.HtmlFragmentPlugin.Abstractions;
 using MyApp.NavigationPlugin.Abstractions;
+using System.Reflection;
+using System.Reflection.Metadata;
 using Xunit;
 
 namespace MyApp.FacturesCompra.Tests;
@@ -31,5 +34,25 @@ public class PluginTests
             items.Select(i => (i.GroupKey, i.Weight, i.EtiquetaOpcio)));
         Assert.Equal(new[] { typeof(EmisioFacturesCompra), typeof(RepeticioFacturesCompra) },
             items.Select(i => PluginComponent.Dicc[i.Href]));
+    }
+
+    private sealed class Fragment : IHtmlFragmentPlugin { }
+
+    [Fact]
+    public void PluginListModel_llista_els_plugins_i_avisa_quan_s_aplica_una_actualitzacio()
+    {
+        var fragments = new[] { new Fragment(), new Fragment() };
+        using var contenidor = new Contenidor(builder =>
+        {
+            foreach (var fragment in fragments) builder.RegisterInstance(fragment).As<IHtmlFragmentPlugin>();
+        });
+        var model = contenidor.Resol<PluginListModel<IHtmlFragmentPlugin>>();
+        Assert.Equal(fragments, model.Plugins);
+
+        var canvis = new List<string?>();
+        model.PropertyChanged += (_, e) => canvis.Add(e.PropertyName);
+        var handler = typeof(PluginModule).Assembly.GetCustomAttribute<MetadataUpdateHandlerAttribute>()!.HandlerType;
+        handler.GetMethod("UpdateApplication")!.Invoke(null, new object?[] { null });
+        Assert.Equal(new[] { nameof(model.Plugins) }, canvis);
     }
 }
