@@ -2,7 +2,8 @@
  * Autofac module that wires the plug-in into the host container. Plug-in providers and the list
  * model are singletons, while the request validator and both invoicing controllers are created per
  * dependency. Facade types, AutoMapper profiles, a database-context module and MediatR handlers
- * are all scanned from this assembly.
+ * are all scanned from this assembly. Loading it also maps each menu href to its screen in
+ * PluginComponent.Dicc.
  */
 using Autofac;
 using AutoMapper.Contrib.Autofac.DependencyInjection;

@@ -38,8 +38,8 @@ public class EmisioTests : IDisposable
     public async Task Buscar_filtra_per_serie_proveidor_i_dates_incloses_i_deixa_fora_els_facturats()
     {
         await _controller.InitGridAsync();
-        Assert.Equal(new[] { 101, 102, 103 }, Files().Select(f => f.KeyDoc).Order());
-        Assert.Equal(new[] { 102, 103 }, await BuscaAsync("A", 1, new(2026, 3, 1), new(2026, 6, 30)));
+        Assert.Equal(new[] { 101, 102, 108 }, Files().Select(f => f.KeyDoc).Order());
+        Assert.Equal(new[] { 102, 108 }, await BuscaAsync("A", 1, new(2026, 3, 1), new(2026, 6, 30)));
         Assert.Equal(new[] { 104 }, await BuscaAsync("A", 2, new(2026, 1, 1), new(2026, 12, 31)));
         Assert.Equal(new[] { 105 }, await BuscaAsync("B", 1, new(2026, 1, 1), new(2026, 12, 31)));
         Assert.Equal(new[] { 106 }, await BuscaAsync("A", 1, new(2025, 12, 31), new(2025, 12, 31)));
@@ -49,9 +49,9 @@ public class EmisioTests : IDisposable
     public async Task Buscar_mostra_el_total_amb_els_decimals_de_la_moneda()
     {
         await _controller.InitGridAsync();
-        var files = Files();
-        Assert.Equal(1234.5m.ToString("N2"), files.Single(f => f.KeyDoc == 101).ImportTotalAmbMask);
-        Assert.Equal(15000m.ToString("N0"), files.Single(f => f.KeyDoc == 103).ImportTotalAmbMask);
+        Assert.Equal(1234.5m.ToString("N2"), Files().Single(f => f.KeyDoc == 101).ImportTotalAmbMask);
+        Assert.Equal(new[] { 103 }, await BuscaAsync("A", 3, new(2026, 1, 1), new(2026, 12, 31)));
+        Assert.Equal(15000m.ToString("N0"), Files().Single().ImportTotalAmbMask);
         Assert.Equal(new[] { "Id" }, _controller.KeyFieldNames);
     }
 
@@ -72,7 +72,7 @@ public class EmisioTests : IDisposable
         Assert.Equal("Albarans facturats correctament", toast.Missatge);
         Assert.Equal(new[] { 102 }, Files().Select(f => f.KeyDoc));
         Assert.Empty(_controller.SelAlbarans);
-        Assert.Equal(new[] { 101, 103 }, _controller.SelAlbaraKeyDocs.Order());
+        Assert.Equal(new[] { 101, 108 }, _controller.SelAlbaraKeyDocs.Order());
         Assert.False(_controller.IsFacturarPopupVisible);
     }
 

@@ -51,7 +51,7 @@ public class PantallesTests : IDisposable
     public void Emissio_factura_els_albarans_triats()
     {
         var cut = BuscaITria<EmisioFacturesCompra>(3, 0, 1);
-        Assert.Equal(new[] { "3", "2", "1" }, Files(cut));
+        Assert.Equal(new[] { "7", "2", "1" }, Files(cut));
         Clica(cut, "Facturar");
         // Impressió chosen, then "Mostrar factura" unticked again: nothing is shown or printed.
         cut.Find("[role=dialog] input[type=checkbox]").Change(true);

@@ -120,11 +120,12 @@ namespace MyAppExt.Db.Contexts
             {
                 (101, "A", 1, new(2026, 1, 15), 1, 1234.5m, "EUR"),
                 (102, "A", 2, new(2026, 3, 1), 1, 80m, "EUR"),
-                (103, "A", 3, new(2026, 6, 30), 1, 15000m, "JPY"),
+                (103, "A", 3, new(2026, 6, 30), 3, 15000m, "JPY"),
                 (104, "A", 4, new(2026, 2, 10), 2, 310.25m, "EUR"),
                 (105, "B", 1, new(2026, 4, 5), 1, 99.9m, "EUR"),
                 (106, "A", 5, new(2025, 12, 31), 1, 45m, "EUR"),
                 (107, "A", 6, new(2026, 5, 20), 1, 600m, "EUR"),
+                (108, "A", 7, new(2026, 6, 30), 1, 15.75m, "EUR"),
             };
             foreach (var (keyDoc, serie, codi, data, proveidor, total, moneda) in albarans)
                 AlbaransCompra.Add(new AlbaraCompra { KeyDoc = keyDoc, CodiEmpresa = 1, CodiSerie = serie, CodiAlbara = codi, Data = data,
