@@ -110,6 +110,7 @@ public class EmisioTests : IDisposable
         var buida = await mediator.Send(Peticio());
         Assert.False(buida.Succeeded);
         Assert.Equal("Petició no vàlida: cal seleccionar almenys un albarà", buida.Messages.Single());
+        Assert.Equal(-1, buida.Data!.ResultCode);
 
         var noPendent = await mediator.Send(Peticio(101, 107));
         Assert.False(noPendent.Succeeded);

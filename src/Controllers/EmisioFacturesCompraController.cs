@@ -192,20 +192,29 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
                 ? FilterDto.Proveidor.CodiProveidor
                 : 1; // Per defecte, codi de magatzem 1
 
-            var data = await _facade.LoadDataSourceAsync(codiSerie, codiProveidor, FilterDto.DataIni, FilterDto.DataFi);
-
-            // The handler gives the source the loaded query and the key names joined by ';', so
-            // two names A and B form the composite key 'A;B'.
-            DataSource = new EntityInstantFeedbackSource((e) =>
+            try
             {
-                e.KeyExpression = string.Join(";", KeyFieldNames);
-                e.QueryableSource = data;
-            });
+                var data = await _facade.LoadDataSourceAsync(codiSerie, codiProveidor, FilterDto.DataIni, FilterDto.DataFi);
 
-            SetUIFlags(false, IsReportPopupVisible, IsFacturarPopupVisible);
+                // Releases the previous source before it is replaced.
+                DataSource?.Dispose();
 
-            // Lets subscribed components re-render with the new source.
-            NotifyStateChanged();
+                // The handler gives the source the loaded query and the key names joined by ';', so
+                // two names A and B form the composite key 'A;B'.
+                DataSource = new EntityInstantFeedbackSource((e) =>
+                {
+                    e.KeyExpression = string.Join(";", KeyFieldNames);
+                    e.QueryableSource = data;
+                });
+            }
+            finally
+            {
+                // Clears the loading flag even when the load fails.
+                SetUIFlags(false, IsReportPopupVisible, IsFacturarPopupVisible);
+
+                // Lets subscribed components re-render with the new source.
+                NotifyStateChanged();
+            }
         }
 
         /// <summary>
@@ -367,6 +376,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
             {
                 if (disposing)
                 {
+                    DataSource?.Dispose();
                 }
 
                 _disposed = true;

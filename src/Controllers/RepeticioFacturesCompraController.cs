@@ -167,20 +167,29 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
                 ? FilterDto.Exercici.CodiExercici
                 : SessioDto.CodiExercici;
 
-            var data = await _facade.LoadDataSourceAsync(codiSerie, codiExercici, FilterDto.CodiFacturaIni, FilterDto.CodiFacturaFi);
-
-            // The handler gives the source the loaded query and the key names joined by ';', so
-            // two names A and B form the composite key 'A;B'.
-            DataSource = new EntityInstantFeedbackSource((e) =>
+            try
             {
-                e.KeyExpression = string.Join(";", KeyFieldNames);
-                e.QueryableSource = data;
-            });
+                var data = await _facade.LoadDataSourceAsync(codiSerie, codiExercici, FilterDto.CodiFacturaIni, FilterDto.CodiFacturaFi);
 
-            SetUIFlags(false, IsReportPopupVisible, IsRepetirPopupVisible);
+                // Releases the previous source before it is replaced.
+                DataSource?.Dispose();
 
-            // Lets subscribed components re-render with the new source.
-            NotifyStateChanged();
+                // The handler gives the source the loaded query and the key names joined by ';', so
+                // two names A and B form the composite key 'A;B'.
+                DataSource = new EntityInstantFeedbackSource((e) =>
+                {
+                    e.KeyExpression = string.Join(";", KeyFieldNames);
+                    e.QueryableSource = data;
+                });
+            }
+            finally
+            {
+                // Clears the loading flag even when the load fails.
+                SetUIFlags(false, IsReportPopupVisible, IsRepetirPopupVisible);
+
+                // Lets subscribed components re-render with the new source.
+                NotifyStateChanged();
+            }
         }
 
         /// <summary>
@@ -298,6 +307,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
             {
                 if (disposing)
                 {
+                    DataSource?.Dispose();
                 }
 
                 _disposed = true;

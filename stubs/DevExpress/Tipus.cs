@@ -12,15 +12,21 @@ namespace DevExpress.Data.Linq
         public IQueryable? QueryableSource { get; set; }
     }
 
-    public class EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable)
+    public class EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable) : IDisposable
     {
+        private Action<GetQueryableEventArgs>? _getQueryable = getQueryable;
+
         /// <summary>Asks the handler for the query and its key, as the grid does on loading.</summary>
         public GetQueryableEventArgs GetQueryable()
         {
+            ObjectDisposedException.ThrowIf(_getQueryable == null, this);
             var args = new GetQueryableEventArgs();
-            getQueryable(args);
+            _getQueryable(args);
             return args;
         }
+
+        /// <summary>Releases the handler and the query it holds.</summary>
+        public void Dispose() => _getQueryable = null;
     }
 }
 

@@ -62,7 +62,8 @@ internal class FacturarAlbaransCompraReqHandler : FacturarReqHandlerBase<AlbaraC
 		var validationResult = await _validator.ValidateAsync(req);
 		// An invalid request fails with -1 before the service runs, so no invoicing is attempted.
 		if (!validationResult.IsValid) {
-			return await FailedResponseAsync(-1);
+			DbIResult = -1;
+			return await FailedResponseAsync(DbIResult);
 		}
 
 		// The service result is kept in a field because CreateFailedResponse reads it later for
