@@ -27,7 +27,7 @@ public abstract class FacturarReqHandlerBase<TEntity, TReq, TRes> where TEntity 
 	protected string MethodInvoker { get; set; }
 
 	/// <summary>
-	/// The invoicing service's integer result.
+	/// The invoicing service's integer result, or the code last given to FailedResponseAsync.
 	/// </summary>
 	protected int DbIResult { get; set; }
 
@@ -58,6 +58,7 @@ public abstract class FacturarReqHandlerBase<TEntity, TReq, TRes> where TEntity 
 	}
 
 	protected async Task<Result<TRes>> FailedResponseAsync(int dbResult) {
+		DbIResult = dbResult;
 		var message = GetTranslation(dbResult);
 		return await Result<TRes>.FailAsync(CreateFailedResponse(message), message);
 	}

@@ -62,8 +62,7 @@ internal class FacturarAlbaransCompraReqHandler : FacturarReqHandlerBase<AlbaraC
 		var validationResult = await _validator.ValidateAsync(req);
 		// An invalid request fails with -1 before the service runs, so no invoicing is attempted.
 		if (!validationResult.IsValid) {
-			DbIResult = -1;
-			return await FailedResponseAsync(DbIResult);
+			return await FailedResponseAsync(-1);
 		}
 
 		// The service result is kept in a field because CreateFailedResponse reads it later for
@@ -86,7 +85,7 @@ internal class FacturarAlbaransCompraReqHandler : FacturarReqHandlerBase<AlbaraC
 	public override FacturarAlbaransCompraRes CreateSuccedResponse(string message) => new() { ResultCode = 1, ResultMessage = message };
 
 	/// <summary>
-	/// The code comes from the DbIResult field, not from the value given to FailedResponseAsync.
+	/// The code comes from the DbIResult field, which FailedResponseAsync sets to the code it is given.
 	/// </summary>
 	public override FacturarAlbaransCompraRes CreateFailedResponse(string message) => new() { ResultCode = DbIResult, ResultMessage = message };
 
