@@ -39,7 +39,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
 {
     public class EmisioFacturesCompraController : IEmisioFacturesCompraController
     {
-        // 1. Defineix l'esdeveniment
+        // Defineix l'esdeveniment
         public event Action? OnStateChanged;
 
         private IStringLocalizer<FacturesCompraTranslation> _trad { get; set; }

@@ -39,7 +39,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
 {
     public class RepeticioFacturesCompraController : IRepeticioFacturesCompraController
     {
-        // 1. Defineix l'esdeveniment
+        // Defineix l'esdeveniment
         public event Action? OnStateChanged;
 
         private IStringLocalizer<FacturesCompraTranslation> _trad { get; set; }
@@ -162,7 +162,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
             // A null series or exercise in the filter falls back to the session values.
             string codiSerie = FilterDto.Serie != null
                 ? FilterDto.Serie.CodiSerie
-                : SessioDto.CodiSerie; ;
+                : SessioDto.CodiSerie;
             int codiExercici = FilterDto.Exercici != null
                 ? FilterDto.Exercici.CodiExercici
                 : SessioDto.CodiExercici;
@@ -209,7 +209,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
         public async Task OnTancarReportAsync()
         {
             // Amaga el report
-            SetUIFlags(IsLoadingGrid, false, IsRepetirPopupVisible); ;
+            SetUIFlags(IsLoadingGrid, false, IsRepetirPopupVisible);
             await Task.CompletedTask;
         }
 
@@ -256,7 +256,7 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Controllers
 
             // Opens the report popup and closes the confirm dialog in one step; the popup's report
             // is then built from SelFacturaKeyDocs.
-            SetUIFlags(IsLoadingGrid, true, false); ;
+            SetUIFlags(IsLoadingGrid, true, false);
 
             //Neteja la llista de files seleccionades
             NetejaLlistaFacturesSeleccionades();
