@@ -308,8 +308,7 @@ public class EmisioFacturesCompra : EmisioFacturesCompraBase
                             // The reference capture runs after the grid has rendered.
                             // Controller.GridRef is therefore unset before the first render
                             // completes, and it is reassigned if the grid instance is recreated.
-                            // The value is cast through AdsGrid to IGrid.
-                            __builder5.AddComponentReferenceCapture(151, __value => Controller.GridRef = (DevExpress.Blazor.IGrid)(MyApp.BlazorComponents.AdsGrid)__value);
+                            __builder5.AddComponentReferenceCapture(151, __value => Controller.GridRef = (MyApp.BlazorComponents.AdsGrid)__value);
                             __builder5.CloseComponent();
                         }));
                         __builder4.CloseComponent();

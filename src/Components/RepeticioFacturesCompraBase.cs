@@ -62,11 +62,10 @@ namespace MyApp.FacturesCompra.StdGridPlugin.Components
             // Si s'ha seleccionat directament l'opció d'impressió, s'imprimeix a la impressora per defecte
             if (Controller.OpcioImpresioSel == TipusImpresioEnum.Impresio)
             {
-                var printTokenSource = new CancellationTokenSource();
                 // A new PrinterSettings names the system default printer, so printing goes to that
                 // printer on the machine running this code.
                 System.Drawing.Printing.PrinterSettings printerSettings = new System.Drawing.Printing.PrinterSettings();
-                await report.PrintAsync(printerSettings.PrinterName, printTokenSource.Token);
+                await report.PrintAsync(printerSettings.PrinterName, new CancellationTokenSource().Token);
             }
 
             // The report is returned in both cases, so the popup still shows it after printing.
